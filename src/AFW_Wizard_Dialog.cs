@@ -117,6 +117,8 @@ namespace DS1401_Config
             // builds the filter and closes.
             if (panel1.Controls[0] == (main)) {
                 afw_main_next.Text = "Finish";
+                // The type page's value starts empty; the page enables Finish once it is well formed.
+                afw_main_next.Enabled = false;
                 panel1.Controls.Remove(main);
                 // These case labels must match the combo box item texts exactly. A selection with
                 // no case leaves the panel empty, and the next Controls[0] access then fails.
@@ -201,6 +203,8 @@ namespace DS1401_Config
             panel1.Controls.RemoveAt(0);
             panel1.Controls.Add(main);
             afw_main_next.Text = "Next";
+            // The type chosen before stays selected, so Next is usable again.
+            afw_main_next.Enabled = true;
         }
   
         private void afw_main_cancel_Click(object sender, EventArgs e) {

@@ -458,6 +458,8 @@ namespace DS1401_Config.Main_controls
         {
             InitializeComponent();
             _parent = parent;
+            _parent.KeyPreview = true;
+            _parent.KeyDown += new KeyEventHandler(this.MainDialog_KeyDown);
         }
 
         /// <summary>
@@ -638,6 +640,10 @@ namespace DS1401_Config.Main_controls
                     // After a successful write the unit is queried again, so the panel shows what
                     // the unit now reports.
                     this.refresh(true);
+                }
+                else
+                {
+                    Animation.stop();
                 }
             }
         }
