@@ -68,7 +68,7 @@ namespace DS1401_Config
             window.Location = new System.Drawing.Point(parent.Left + (parent.Width - window.Width) / 2,
                                                        parent.Top + (parent.Height - window.Height) / 2);
             window.Show(parent);
-            window.Refresh();
+            Application.DoEvents();
         }
 
         public static void stop()
