@@ -97,16 +97,20 @@ namespace DS1401_Config.Tests
             // The third unit's clock runs two minutes ahead of the PC clock.
             Pick(2);
             DigClock time = Find<DigClock>(dialog, "digClock1");
+            Func<double> ahead = () =>
+            {
+                TimeSpan shown;
+                return TimeSpan.TryParse(time.DigitText, out shown) ? ((shown - DateTime.Now.TimeOfDay).TotalSeconds + 86400) % 86400 : -1;
+            };
+            // A read for a unit picked before may still land first, so wait for this unit's time.
             DateTime until = DateTime.Now.AddSeconds(20);
-            while (time.DigitText == "" && DateTime.Now < until)
+            while ((ahead() < 110 || ahead() > 130) && DateTime.Now < until)
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(50);
             }
 
-            TimeSpan shown = TimeSpan.Parse(time.DigitText);
-            double ahead = (shown - DateTime.Now.TimeOfDay).TotalSeconds;
-            Assert.InRange((ahead + 86400) % 86400, 110, 130);
+            Assert.InRange(ahead(), 110, 130);
             Assert.Equal(DateTime.Now.AddSeconds(120).ToString("d.M.yyyy"), Find<DigClock>(dialog, "digClock2").DigitText);
         }
 
