@@ -35,6 +35,12 @@ namespace DS1401_Config
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            // Pages taken out of the panel are no longer its children, so they are disposed here.
+            if (disposing) {
+                foreach (Control page in new Control[] { main, ip, netmask, gateway, dhcp, serialnumber, mac }) {
+                    page.Dispose();
+                }
+            }
             base.Dispose(disposing);
         }
 
@@ -122,7 +128,7 @@ namespace DS1401_Config
                 panel1.Controls.Remove(main);
                 // These case labels must match the combo box item texts exactly. A selection with
                 // no case leaves the panel empty, and the next Controls[0] access then fails.
-                switch (main.comboBox1.SelectedItem.ToString()) {
+                switch (main.comboBox1.Text) {
                     case "IP address":
                         panel1.Controls.Add(ip);
                         break;

@@ -340,10 +340,11 @@ namespace DS1401_Config
                                     try
                                     {
                                         // A "---" gateway cannot be parsed as a number. It is
-                                        // handled here so that "!" matches it and "=" rejects it.
-                                        if (gateV[0].Equals("---") && !gateV.Equals(fgateV))
+                                        // handled here, so "!" matches only when one side is
+                                        // "---" and the other is not.
+                                        if (gateV[0].Equals("---") || fgateV[0].Equals("---"))
                                         {
-                                            return true;
+                                            return !gateV[0].Equals(fgateV[0]);
                                         }
                                         else if (Convert.ToDecimal(gateV[i]) == Convert.ToDecimal(fgateV[i]))
                                         {
@@ -362,9 +363,9 @@ namespace DS1401_Config
                                 case "=":
                                     try
                                     {
-                                        if (gateV[0].Equals("---") && !gateV.Equals(fgateV))
+                                        if (gateV[0].Equals("---") || fgateV[0].Equals("---"))
                                         {
-                                            return false;
+                                            return gateV[0].Equals(fgateV[0]);
                                         }
                                         else if (Convert.ToDecimal(gateV[i]) != Convert.ToDecimal(fgateV[i]))
                                         {

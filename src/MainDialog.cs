@@ -136,6 +136,7 @@ namespace DS1401_Config
             st.Start();
             string output = st.StandardOutput.ReadToEnd();
             st.WaitForExit();
+            st.Dispose();
             return output.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
     }

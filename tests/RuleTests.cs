@@ -36,6 +36,8 @@ namespace DS1401_Config.Tests
         [InlineData(Unit, "f gateway ! 192.168.1.1", false)]
         [InlineData("192.168.1.10 255.255.255.0 --- on", "f gateway = 192.168.1.1", false)]
         [InlineData("192.168.1.10 255.255.255.0 --- on", "f gateway ! 192.168.1.1", true)]
+        [InlineData("192.168.1.10 255.255.255.0 --- on", "f gateway = ---", true)]
+        [InlineData("192.168.1.10 255.255.255.0 --- on", "f gateway ! ---", false)]
         [InlineData(Unit, "f dhcp = on", true)]
         [InlineData(Unit, "f dhcp = off", false)]
         [InlineData(Unit, "f serial > 500000", true)]

@@ -9,6 +9,7 @@ using Exception = System.Exception;
 using Environment = System.Environment;
 using Thread = System.Threading.Thread;
 using ThreadStart = System.Threading.ThreadStart;
+using Monitor = System.Threading.Monitor;
 
 namespace DS1401_Config.Main_controls
 {
@@ -55,6 +56,7 @@ namespace DS1401_Config.Main_controls
         /// one timer and both clocks.
         /// </summary>
         private static Process compiler = new Process();
+        private static object compilerLock = new object();
         private static string[][] result = new string[2][];
 
 
@@ -512,11 +514,12 @@ namespace DS1401_Config.Main_controls
                 {
                     textB_DHCP_value.Text = ipcf.getDHCP();
                 }
-                // Null serial or MAC hides only the label; the read-only value box stays in place
-                // with whatever text it already holds.
+                // Null serial or MAC hides only the label, until a unit with one is shown; the
+                // read-only value box stays in place with whatever text it already holds.
                 if (ipcf.getSerial() != null)
                 {
                     textB_serial_value.Text = ipcf.getSerial();
+                    l_serial.Visible = true;
                 }
                 else
                 {
@@ -525,6 +528,7 @@ namespace DS1401_Config.Main_controls
                 if (ipcf.getMac() != null)
                 {
                     textB_mac_value.Text = ipcf.getMac();
+                    l_mac.Visible = true;
                 }
                 else
                 {
@@ -541,7 +545,7 @@ namespace DS1401_Config.Main_controls
                     this.DHCP_off.Checked = true;
                     // The unit reports "---" when it has no gateway; the edit box shows that as
                     // empty so it is not sent back as an address.
-                    this.textB_gateway_address.Text = (ipcf.getGateway().Equals("---")) ? "" : ipcf.getGateway();
+                    this.textB_gateway_address.Text = ("---".Equals(ipcf.getGateway())) ? "" : ipcf.getGateway();
                     this.textB_IP.Text = ipcf.getIP();
                     this.textB_netmask.Text = ipcf.getNetmask();
                 }
@@ -561,7 +565,7 @@ namespace DS1401_Config.Main_controls
 
                 if (ipcf != null)
                 {
-                    this.textB_gateway_address.Text = (ipcf.getGateway().Equals("---")) ? "" : ipcf.getGateway();
+                    this.textB_gateway_address.Text = ("---".Equals(ipcf.getGateway())) ? "" : ipcf.getGateway();
                     this.textB_IP.Text = ipcf.getIP();
                     this.textB_netmask.Text = ipcf.getNetmask();
                 }
@@ -612,11 +616,11 @@ namespace DS1401_Config.Main_controls
             // Nothing is sent when DHCP is on and stays on, or when IP, netmask, gateway and DHCP
             // mode all match the unit. A gateway shown as "---" counts as equal to an empty
             // gateway box.
-            if (ipcf.getDHCP().Equals("on") && this.DHCP_on.Checked
+            if ("on".Equals(ipcf.getDHCP()) && this.DHCP_on.Checked
                 || (ipcf.getIP().Equals(this.textB_IP.Text)
                     && ipcf.getNetmask().Equals(this.textB_netmask.Text)
-                    && (ipcf.getGateway().Equals(this.textB_gateway_address.Text)
-                        || (ipcf.getGateway().Equals("---") && this.textB_gateway_address.Text == ""))
+                    && (this.textB_gateway_address.Text.Equals(ipcf.getGateway())
+                        || ("---".Equals(ipcf.getGateway()) && this.textB_gateway_address.Text == ""))
                     && convertDHCP(ipcf.getDHCP()) == !this.DHCP_off.Checked))
             {
                 MessageBox.Show("Nothing to change.",
@@ -650,7 +654,7 @@ namespace DS1401_Config.Main_controls
 
         static private bool convertDHCP(string s)
         {
-            if (s.Equals("on"))
+            if ("on".Equals(s))
             {
                 return true;
             }
@@ -659,7 +663,7 @@ namespace DS1401_Config.Main_controls
 
         static private bool isDHCPKnown(string s)
         {
-            if (s.Equals(""))
+            if (String.IsNullOrEmpty(s))
             {
                 return false;
             }
@@ -786,6 +790,17 @@ namespace DS1401_Config.Main_controls
                     }
                 }
             }
+            if (!r)
+            {
+                if (Animation.isRunning())
+                {
+                    Animation.stop();
+                }
+                MessageBox.Show("Cannot write configuration to MicroAutoBox II.",
+                                null,
+                                MessageBoxButtons.OK,
+                                MessageBoxIcon.Error);
+            }
             return r;
         }
         
@@ -845,8 +860,10 @@ namespace DS1401_Config.Main_controls
             // waiting, and neither would finish.
             st.StandardOutput.ReadToEnd();
             st.WaitForExit();
+            int exitCode = st.ExitCode;
+            st.Dispose();
 
-            return st.ExitCode;
+            return exitCode;
         }
 
         private void button1_Click_1(object sender, EventArgs e)
@@ -997,6 +1014,12 @@ namespace DS1401_Config.Main_controls
         static private void threadFunc()
         {
             IPConfig ipcf = MainDialog.getTarget(); ;
+            // A read that is still running holds the shared process; a tick that comes meanwhile
+            // is skipped.
+            if (!Monitor.TryEnter(compilerLock))
+            {
+                return;
+            }
             try
             {
                 compiler.StartInfo.FileName = "ds1401config.exe";
@@ -1005,13 +1028,19 @@ namespace DS1401_Config.Main_controls
                 compiler.StartInfo.RedirectStandardOutput = true;
                 compiler.StartInfo.CreateNoWindow = true;
                 compiler.EnableRaisingEvents = true;
-                compiler.Exited += getTime_Exited;                
+                // The process object is reused on every tick, so its handler is registered once.
+                compiler.Exited -= getTime_Exited;
+                compiler.Exited += getTime_Exited;
                 compiler.Start();
                 compiler.WaitForExit();
             }
             catch (Exception)
             {
                 timer1.Enabled = false;
+            }
+            finally
+            {
+                Monitor.Exit(compilerLock);
             }
         }
 
@@ -1073,7 +1102,7 @@ namespace DS1401_Config.Main_controls
             {
                 MessageBox.Show("Cannot write current time to MicroAutoBox II.");
             }
-            
+            st.Dispose();
         }
 
     }
