@@ -645,10 +645,6 @@ namespace DS1401_Config.Main_controls
                     // the unit now reports.
                     this.refresh(true);
                 }
-                else
-                {
-                    Animation.stop();
-                }
             }
         }
 
