@@ -3,10 +3,6 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
 
-using StringSplitOptions = System.StringSplitOptions;
-using Convert = System.Convert;
-using Exception = System.Exception;
-using Environment = System.Environment;
 using Thread = System.Threading.Thread;
 using ThreadStart = System.Threading.ThreadStart;
 using Monitor = System.Threading.Monitor;
@@ -1009,7 +1005,7 @@ namespace DS1401_Config.Main_controls
 
         static private void threadFunc()
         {
-            IPConfig ipcf = MainDialog.getTarget(); ;
+            IPConfig ipcf = MainDialog.getTarget();
             // A read that is still running holds the shared process; a tick that comes meanwhile
             // is skipped.
             if (!Monitor.TryEnter(compilerLock))
