@@ -51,8 +51,8 @@ namespace DS1401_Config.Main_controls
         /// These members are static, so every instance of this control shares one process object,
         /// one timer and both clocks.
         /// </summary>
-        private static Process compiler = new Process();
-        private static object compilerLock = new object();
+        private static Process timeProcess = new Process();
+        private static object timeProcessLock = new object();
         private static string[][] result = new string[2][];
 
 
@@ -404,7 +404,7 @@ namespace DS1401_Config.Main_controls
             this.button_writeToMABX.TabIndex = 12;
             this.button_writeToMABX.Text = "Write to MicroAutoBox II";
             this.button_writeToMABX.UseVisualStyleBackColor = true;
-            this.button_writeToMABX.Click += new System.EventHandler(this.button1_Click_1);
+            this.button_writeToMABX.Click += new System.EventHandler(this.button_writeToMABX_Click);
             // 
             // timer1
             // 
@@ -858,7 +858,7 @@ namespace DS1401_Config.Main_controls
             return exitCode;
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void button_writeToMABX_Click(object sender, EventArgs e)
         {
             checkInput();
         }
@@ -1008,23 +1008,23 @@ namespace DS1401_Config.Main_controls
             IPConfig ipcf = MainDialog.getTarget();
             // A read that is still running holds the shared process; a tick that comes meanwhile
             // is skipped.
-            if (!Monitor.TryEnter(compilerLock))
+            if (!Monitor.TryEnter(timeProcessLock))
             {
                 return;
             }
             try
             {
-                compiler.StartInfo.FileName = "ds1401config.exe";
-                compiler.StartInfo.Arguments = ipcf.getIP() + "  -r";
-                compiler.StartInfo.UseShellExecute = false;
-                compiler.StartInfo.RedirectStandardOutput = true;
-                compiler.StartInfo.CreateNoWindow = true;
-                compiler.EnableRaisingEvents = true;
+                timeProcess.StartInfo.FileName = "ds1401config.exe";
+                timeProcess.StartInfo.Arguments = ipcf.getIP() + "  -r";
+                timeProcess.StartInfo.UseShellExecute = false;
+                timeProcess.StartInfo.RedirectStandardOutput = true;
+                timeProcess.StartInfo.CreateNoWindow = true;
+                timeProcess.EnableRaisingEvents = true;
                 // The process object is reused on every tick, so its handler is registered once.
-                compiler.Exited -= getTime_Exited;
-                compiler.Exited += getTime_Exited;
-                compiler.Start();
-                compiler.WaitForExit();
+                timeProcess.Exited -= getTime_Exited;
+                timeProcess.Exited += getTime_Exited;
+                timeProcess.Start();
+                timeProcess.WaitForExit();
             }
             catch (Exception)
             {
@@ -1032,7 +1032,7 @@ namespace DS1401_Config.Main_controls
             }
             finally
             {
-                Monitor.Exit(compilerLock);
+                Monitor.Exit(timeProcessLock);
             }
         }
 
@@ -1044,7 +1044,7 @@ namespace DS1401_Config.Main_controls
         {
             try
             {
-                string output = compiler.StandardOutput.ReadToEnd();
+                string output = timeProcess.StandardOutput.ReadToEnd();
                 result = convertTime(output);
                 if (result != null && result[0] != null && result[1] != null)
                 {
