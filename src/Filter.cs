@@ -38,14 +38,14 @@ namespace DS1401_Config
                     break;
 
             }
-            string[] A = s.Split(new char[] { ' ' });
-            string[] B = A[3].Split(new char[] { seperator });
-            filter = A[2];
+            string[] tokens = s.Split(new char[] { ' ' });
+            string[] valueParts = tokens[3].Split(new char[] { seperator });
+            filter = tokens[2];
             // More parts than the type allows overflows the array. Fewer parts leave the trailing
             // entries null.
-            for (int i = 0; i < B.Length; i++)
+            for (int i = 0; i < valueParts.Length; i++)
             {
-                filterTypes[i] = B[i];
+                filterTypes[i] = valueParts[i];
             }
 
         }

@@ -121,49 +121,49 @@ namespace DS1401_Config
             IPConfig ipc = new IPConfig();
             // Runs of spaces collapse, so "a  b" gives two tokens. Only 4 or 6 tokens are
             // accepted.
-            string[] A = s.Split(new char[]{ ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] tokens = s.Split(new char[]{ ' ' }, StringSplitOptions.RemoveEmptyEntries);
             Console.WriteLine(s);
-            if (A.Length == 6)
+            if (tokens.Length == 6)
             {
-                if (reg_IP.Match(A[0]).Success)
+                if (reg_IP.Match(tokens[0]).Success)
                 {
-                    ipc.ip = A[0];
+                    ipc.ip = tokens[0];
                 }
                 else
                 {
                     return null;
                 }
 
-                if (reg_IP.Match(A[1]).Success)
+                if (reg_IP.Match(tokens[1]).Success)
                 {
-                    ipc.netmask = A[1];
+                    ipc.netmask = tokens[1];
                 }
                 else
                 {
                     return null;
                 }
 
-                if (reg_Gateway.Match(A[2]).Success)
+                if (reg_Gateway.Match(tokens[2]).Success)
                 {
-                    ipc.gateway = A[2];
+                    ipc.gateway = tokens[2];
                 }
                 else
                 {
                     return null;
                 }
 
-                if (reg_DHCP.Match(A[3]).Success)
+                if (reg_DHCP.Match(tokens[3]).Success)
                 {
-                    ipc.dhcp = A[3];
+                    ipc.dhcp = tokens[3];
                 }
                 else
                 {
                     return null;
                 }
 
-                if (reg_Serial.Match(A[4]).Success)
+                if (reg_Serial.Match(tokens[4]).Success)
                 {
-                    ipc.serial = A[4];
+                    ipc.serial = tokens[4];
                     // MainDialog.ip is set only in the 6-token form. It is true when the serial or
                     // MAC check fails, and false once they pass.
                     MainDialog.ip = false;
@@ -174,10 +174,10 @@ namespace DS1401_Config
                     return null;
                 }
 
-                if (reg_MAC.Match(A[5]).Success)
+                if (reg_MAC.Match(tokens[5]).Success)
                 {
                     MainDialog.ip = false;
-                    ipc.mac = A[5];
+                    ipc.mac = tokens[5];
                 }
                 else
                 {
@@ -190,38 +190,38 @@ namespace DS1401_Config
             }
 
             // Some devices only report ip, netmask, gateway and DHCP
-            else if(A.Length == 4)
+            else if(tokens.Length == 4)
             {
-                if (reg_IP.Match(A[0]).Success)
+                if (reg_IP.Match(tokens[0]).Success)
                 {
-                    ipc.ip = A[0];
+                    ipc.ip = tokens[0];
                 }
                 else
                 {
                     return null;
                 }
 
-                if (reg_IP.Match(A[1]).Success)
+                if (reg_IP.Match(tokens[1]).Success)
                 {
-                    ipc.netmask = A[1];
+                    ipc.netmask = tokens[1];
                 }
                 else
                 {
                     return null;
                 }
 
-                if (reg_Gateway.Match(A[2]).Success)
+                if (reg_Gateway.Match(tokens[2]).Success)
                 {
-                    ipc.gateway = A[2];
+                    ipc.gateway = tokens[2];
                 }
                 else
                 {
                     return null;
                 }
 
-                if (reg_DHCP.Match(A[3]).Success)
+                if (reg_DHCP.Match(tokens[3]).Success)
                 {
-                    ipc.dhcp = A[3];
+                    ipc.dhcp = tokens[3];
                 }
                 else
                 {
@@ -293,16 +293,16 @@ namespace DS1401_Config
                     }
                     break;
                 case "netmask":
-                    string[] netmal = netmask.Split(new char[] { '.' });
-                    string[] fnetmalVal = f.getFilterTypes();
-                    for(int i=0;i<fnetmalVal.Length;i++) {
-                        if(!fnetmalVal[i].Equals("*")) {
+                    string[] netmaskVal = netmask.Split(new char[] { '.' });
+                    string[] fnetmaskVal = f.getFilterTypes();
+                    for(int i=0;i<fnetmaskVal.Length;i++) {
+                        if(!fnetmaskVal[i].Equals("*")) {
                             switch(f.getFilter()) {
                                 case "*": 
                                     break;
                                 case "!":
                                     try {
-                                        if(Convert.ToDecimal(netmal[i]) == Convert.ToDecimal(fnetmalVal[i])) {
+                                        if(Convert.ToDecimal(netmaskVal[i]) == Convert.ToDecimal(fnetmaskVal[i])) {
                                             found = false;
                                         }
                                         else {
@@ -315,7 +315,7 @@ namespace DS1401_Config
                                     break;
                                 case "=":
                                     try {
-                                        if(Convert.ToDecimal(netmal[i]) != Convert.ToDecimal(fnetmalVal[i])) {
+                                        if(Convert.ToDecimal(netmaskVal[i]) != Convert.ToDecimal(fnetmaskVal[i])) {
                                             return false;
                                         }
                                     }
@@ -389,7 +389,6 @@ namespace DS1401_Config
                     }
                     break;
                 case "serial":
-                    string serialV = serial;
                     string fSerial = f.getFilterTypes()[0];
                     // A "*" serial filter, or one that is not a 32-bit integer, matches every
                     // device. For example, "99999999999" does not fit and so matches all.
@@ -406,7 +405,7 @@ namespace DS1401_Config
                                 break;
                             case "<":
                                 try {
-                                    if(Convert.ToDecimal(serialV) >= Convert.ToDecimal(fSerial)) {
+                                    if(Convert.ToDecimal(serial) >= Convert.ToDecimal(fSerial)) {
                                         return false;
                                     }
                                 }
@@ -416,7 +415,7 @@ namespace DS1401_Config
                                 break;
                             case ">":
                                 try {
-                                    if(Convert.ToDecimal(serialV) <= Convert.ToDecimal(fSerial)) {
+                                    if(Convert.ToDecimal(serial) <= Convert.ToDecimal(fSerial)) {
                                         return false;
                                     }
                                 }
@@ -428,7 +427,7 @@ namespace DS1401_Config
                             // turns found false on equality.
                             case "!":
                                 try {
-                                    if(Convert.ToDecimal(serialV) == Convert.ToDecimal(fSerial)) {
+                                    if(Convert.ToDecimal(serial) == Convert.ToDecimal(fSerial)) {
                                         found = false;
                                     }
                                 }
@@ -438,7 +437,7 @@ namespace DS1401_Config
                                 break;
                             case "=":
                                 try {
-                                    if(Convert.ToDecimal(serialV) != Convert.ToDecimal(fSerial)) {
+                                    if(Convert.ToDecimal(serial) != Convert.ToDecimal(fSerial)) {
                                         return false;
                                     }
                                 }
