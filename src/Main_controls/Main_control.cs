@@ -168,7 +168,7 @@ namespace DS1401_Config.Main_controls
             // l_gateway_address
             // 
             l_gateway_address.AutoSize = true;
-            l_gateway_address.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            l_gateway_address.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             l_gateway_address.Location = new System.Drawing.Point(21, 86);
             l_gateway_address.Name = "l_gateway_address";
             l_gateway_address.Size = new System.Drawing.Size(49, 13);
@@ -396,8 +396,7 @@ namespace DS1401_Config.Main_controls
             // 
             // button_writeToMABX
             // 
-            this.button_writeToMABX.Anchor = ((AnchorStyles)(((AnchorStyles.Bottom | AnchorStyles.Left) 
-						| AnchorStyles.Right)));
+            this.button_writeToMABX.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Left) | AnchorStyles.Right);
             this.button_writeToMABX.Location = new System.Drawing.Point(316, 422);
             this.button_writeToMABX.Name = "button_writeToMABX";
             this.button_writeToMABX.Size = new System.Drawing.Size(136, 23);
@@ -753,9 +752,8 @@ namespace DS1401_Config.Main_controls
                 }
                 if (this.textB_IP.Text != "" && this.textB_netmask.Text != "")
                 {
-                    string arg = "";
-                    arg = (" -i " + this.textB_IP.Text
-                            + " -n " + this.textB_netmask.Text);
+                    string arg = " -i " + this.textB_IP.Text
+                            + " -n " + this.textB_netmask.Text;
                     if (sendCommand(arg) == 0)
                     {
                         r = true;
@@ -827,7 +825,7 @@ namespace DS1401_Config.Main_controls
                 MainDialog._refTargetIP(ipcf);
             }
 
-            string arg = "";
+            string arg;
             // The tool addresses the unit either by serial and MAC or by its IP address, depending
             // on MainDialog.ip. With serial and MAC, the switches follow " -s <serial> -m <mac>".
             // With an IP address, they follow the bare address.
@@ -884,7 +882,7 @@ namespace DS1401_Config.Main_controls
         /// </summary>
         static private bool checkDate(string s)
         {
-            string[] tmp = null;
+            string[] tmp;
             int[] date = new int[3];
             tmp = s.Split('/');
             if (tmp.Length != 3)
@@ -918,7 +916,7 @@ namespace DS1401_Config.Main_controls
         /// </summary>
         static private bool checkTime(string s)
         {
-            string[] tmp = null;
+            string[] tmp;
             int[] time = new int[3];
             tmp = s.Split(':');
             if (tmp.Length != 3)
@@ -1065,7 +1063,7 @@ namespace DS1401_Config.Main_controls
         private void button2_Click(object sender, EventArgs e)
         {
             IPConfig ipcf = MainDialog.getTarget();
-            string arg = "";
+            string arg;
 
             if (ipcf == null)
             {
